@@ -54,9 +54,10 @@ public static class Program
         }
         else if (command == "key" && (name == "C" || name == "Space"))
         {
-            Input.Press(Enum.Parse<KeyCode>(name));
+            KeyCode key = Enum.Parse<KeyCode>(name);
+            Input.Press(key);
             Engine.Frame();
-            Input.Release(Enum.Parse<KeyCode>(name));
+            Input.Release(key);
         }
         else if (command == "click" && button != null)
             button.Invoke(Manager._Manager, null);
