@@ -55,7 +55,7 @@ public class GuillotineBoss : GuillotionCtrl {
         Crown.transform.position = CrownPos.transform.position;
     }
 
-    void KnifeMove()
+    public override void KnifeMove()
     {
                         base.KnifeMove();
                         // The second blade drops 0.2 s after the first and its sound is timed to

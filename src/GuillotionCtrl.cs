@@ -84,7 +84,7 @@ public class GuillotionCtrl : MonoBehaviour {
         CancelInvoke("KnifeMove");
     }
 
-    public void KnifeMove()
+    public virtual void KnifeMove()
     {
         // Picks 1, 2 or 3 chops in a row. Each chop is a 0.1 s down and 0.1 s back yoyo, and chops
         // start 0.4 s apart, so KnifeDowned fires at 0.1, 0.5 and 0.9 s.

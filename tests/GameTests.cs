@@ -140,6 +140,21 @@ public class GameTests
         Play("hold 1.2");
         Assert.True(Game.IsStart);
         Assert.DoesNotContain("Handheld.Vibrate", output.ToString());
+        // The boss's second blade falls too on the first drop after the stun.
+        ClearStage();
+        GuillotineBoss boss = null;
+        WaitFor(() => (boss = Game._GuillotineCtrl as GuillotineBoss) != null && Game.IsStart && Bar > 0.9f && boss.Knife_01.localPosition.y == 6);
+        Play("hold 0.9");
+        stun = boss.transform.Find("BadWood/StunEffect").gameObject;
+        Assert.True(stun.activeInHierarchy);
+        WaitFor(() => !stun.activeInHierarchy);
+        float lowest = 6;
+        for (int i = 0; i < 10; i++)
+        {
+            Play("wait 0.05");
+            lowest = System.Math.Min(lowest, boss.Knife_01.localPosition.y);
+        }
+        Assert.True(lowest < 6);
     }
 
     [Fact]
