@@ -305,7 +305,7 @@ public class HandCtrl : MonoBehaviour
         Hand.parent = null;
         Hand.GetComponent<BoxCollider>().enabled = true;
         Hand.GetComponent<Rigidbody>().isKinematic = false;
-        Vector3 dir = (GameObject.Find("HandFlyPos").transform.position + Hand.transform.position).normalized;
+        Vector3 dir = (GameObject.Find("HandFlyPos").transform.position - Hand.transform.position).normalized;
         Hand.GetComponent<Rigidbody>().AddForce(dir * 400);
         Hand.GetComponent<Rigidbody>().AddTorque(Vector3.back * 200);
         // The revive prompt is scheduled on the manager 2s after the hand starts flying.

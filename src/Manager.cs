@@ -395,8 +395,8 @@ public class Manager : MonoBehaviour
             ReviveTip.fillAmount = 1;
             IsWaitRevive = true;
             // The casts to float keep the division from truncating to zero. Level 12 with 30 notes
-            // taken gives 30 / (60 + 2*5) * 100 ≈ 42.9, and the int cast shows "42% Complete".
-            float LevelCompleteCount = ((float)_HandCtrl.GetedMoney.Count / ((float)60+(LevelID / 5) * 5))*100;
+            // taken gives 30 / (60 + 2*2*5) * 100 = 37.5, and the int cast shows "37% Complete".
+            float LevelCompleteCount = ((float)_HandCtrl.GetedMoney.Count / ((float)60+2*(LevelID / 5) * 5))*100;
             LevelCompleteTip.text = "LEVEL-"+LevelID+"\n"+ ((int)LevelCompleteCount) + "% Complete";
             RestartPanel.SetActive(false);
         }
