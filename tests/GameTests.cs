@@ -142,8 +142,8 @@ public class GameTests
         Assert.DoesNotContain("Handheld.Vibrate", output.ToString());
         // The boss's second blade falls too on the first drop after the stun.
         ClearStage();
-        GuillotineBoss boss = null;
-        WaitFor(() => (boss = Game._GuillotineCtrl as GuillotineBoss) != null && Game.IsStart && Bar > 0.9f && boss.Knife_01.localPosition.y == 6);
+        WaitFor(() => Game._GuillotineCtrl is GuillotineBoss b && Game.IsStart && Bar > 0.9f && b.Knife_01.localPosition.y == 6);
+        GuillotineBoss boss = (GuillotineBoss)Game._GuillotineCtrl;
         Play("hold 0.9");
         stun = boss.transform.Find("BadWood/StunEffect").gameObject;
         Assert.True(stun.activeInHierarchy);
