@@ -341,12 +341,12 @@ public class Manager : MonoBehaviour
             if (LittleLevelID < LittleLevelCount - 1)
             {
                 MoneyCount = 20 + (LevelID / 5) * 5;
-                GameObject _n = Instantiate(GuillotinePrefab);
-                _n.transform.position = new Vector3(14.75f, 0f, 8.62f);
+                GameObject _Guillotine = Instantiate(GuillotinePrefab);
+                _Guillotine.transform.position = new Vector3(14.75f, 0f, 8.62f);
                 // A duration of 0 applies the rotation at once. The guillotine then slides in from
                 // off-stage over 1 s, and play starts 1.8 s after the spawn.
-                _n.transform.DORotate(new Vector3(0f, -30.304f, 0f), 0);
-                _n.transform.DOMove(Vector3.zero, 1).SetEase(Ease.Linear);
+                _Guillotine.transform.DORotate(new Vector3(0f, -30.304f, 0f), 0);
+                _Guillotine.transform.DOMove(Vector3.zero, 1).SetEase(Ease.Linear);
             
                 Invoke("StartGame",1.8f);
             }
@@ -354,10 +354,10 @@ public class Manager : MonoBehaviour
             {
                 // The boss stage gets a base of 40 instead of 20, so at level 12 it has 50 notes.
                 MoneyCount = 40 + (LevelID / 5) * 5;
-                GameObject _n = Instantiate(GuillotineBossPrefab);
-                _n.transform.position = new Vector3(16.67f, 0f, 9.74f);
-                _n.transform.DORotate(new Vector3(0f, -30.304f, 0f), 0);
-                _n.transform.DOMove(Vector3.zero, 1);
+                GameObject _Guillotine = Instantiate(GuillotineBossPrefab);
+                _Guillotine.transform.position = new Vector3(16.67f, 0f, 9.74f);
+                _Guillotine.transform.DORotate(new Vector3(0f, -30.304f, 0f), 0);
+                _Guillotine.transform.DOMove(Vector3.zero, 1);
                 Invoke("StartGame", 1.8f);
             }
             else 
@@ -394,9 +394,9 @@ public class Manager : MonoBehaviour
             ReviveTime = 5;
             ReviveTip.fillAmount = 1;
             IsWaitRevive = true;
-            // The casts to float keep the division from truncating to zero. Level 12 with 30 notes
+            // The cast to float keeps the division from truncating to zero. Level 12 with 30 notes
             // taken gives 30 / (60 + 2*2*5) * 100 = 37.5, and the int cast shows "37% Complete".
-            float LevelCompleteCount = ((float)_HandCtrl.GetedMoney.Count / ((float)60+2*(LevelID / 5) * 5))*100;
+            float LevelCompleteCount = ((float)_HandCtrl.GetedMoney.Count / (60+2*(LevelID / 5) * 5))*100;
             LevelCompleteTip.text = "LEVEL-"+LevelID+"\n"+ ((int)LevelCompleteCount) + "% Complete";
             RestartPanel.SetActive(false);
         }
