@@ -57,11 +57,11 @@ public class GuillotineBoss : GuillotionCtrl {
 
     public override void KnifeMove()
     {
-                        base.KnifeMove();
-                        // The second blade drops 0.2 s after the first and its sound is timed to
-                        // that same delay.
-                        Knife_01.DOLocalMoveY(1.64f, 0.1f).SetLoops(2, LoopType.Yoyo).SetDelay(0.2f);
-                        Invoke("KnifeDownedSound", 0.2f);
+        base.KnifeMove();
+        // The second blade drops 0.2 s after the first and its sound is timed to
+        // that same delay.
+        Knife_01.DOLocalMoveY(1.64f, 0.1f).SetLoops(2, LoopType.Yoyo).SetDelay(0.2f);
+        Invoke("KnifeDownedSound", 0.2f);
     }
 
     void KnifeDownedSound()
